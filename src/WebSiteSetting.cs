@@ -192,11 +192,11 @@ namespace TelraTix.Config
 					else
 					{
 						// The new column cannot simply be filled in place, so the old row's values
-						// are captured, the row deleted, the column added, and an extended row
+						// are captured, the row removed, the column added, and an extended row
 						// added back. Example: cells [a, b] plus value c become [a, b, c] under
 						// the three columns.
 						object[] nr = AddRowCell(Tables[TableName].Rows[0],Value);
-						Tables[TableName].Rows[0].Delete();
+						Tables[TableName].Rows.RemoveAt(0);
 						Tables[TableName].Columns.Add(new DataColumn(FieldName));
 						Tables[TableName].Rows.Add(nr);
 					}

@@ -174,6 +174,8 @@ namespace TelraTix.Config.Tests
 			Assert.Equal("TelraTix|Images/Top.gif|TelraTix||~/Default.aspx", Get("Setting.aspx").Trim());
 			Assert.Equal("New|Images/Top.gif|TelraTix|Hi|~/Default.aspx", Get("Setting.aspx?name=New&var=Motto&value=Hi").Trim());
 			Assert.Equal("New|Images/Top.gif|TelraTix|Hi|~/Default.aspx", Get("Setting.aspx").Trim());
+			Assert.Equal("Next|Images/Top.gif|TelraTix|Hi|~/Default.aspx",
+				Get("Setting.aspx?accept=1&name=Next&var=Slogan&value=Go").Trim());
 		}
 	}
 }
