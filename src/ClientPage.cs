@@ -276,7 +276,7 @@ namespace TelraTix.Config {
         }
         protected string GetSetMainToUrl(string Url)
         {
-            return GetSetMainToUrl((Page)this,Url);
+            return GetSetMainToUrl(this,Url);
         }
         public static string GetSetMainToUrl(Page page,string Url)
         {
@@ -359,8 +359,6 @@ namespace TelraTix.Config {
         {
             if(page==null)
                 throw new ArgumentNullException("page");
-
-            if(Url==null || Url.Length==0) return;
 
             if(Url==null || Url.Length==0) return;
 
@@ -577,7 +575,7 @@ namespace TelraTix.Config {
         public string getReturnMainBoxScript(string BoxID)
         {
             if(BoxID==null || BoxID.Length==0)  BoxID="0";
-            return GetSetMaintoUrlScript("DesktopModules/ReceiveAndSendDoc/MainBox.aspx?BoxID="+BoxID.ToString());
+            return GetSetMaintoUrlScript("DesktopModules/ReceiveAndSendDoc/MainBox.aspx?BoxID="+BoxID);
         }
 
         public void ScriptCloseWindow(WebControl c)
