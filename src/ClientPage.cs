@@ -107,7 +107,7 @@ namespace TelraTix.Config {
         protected override void OnLoad(EventArgs e) {
 
             //检查权限
-            if (Session != null && Session["AppMenuPageList"] != null)
+            if (Session != null && Session[ApplicationConst.AppMenuPageList] != null)
             {
                 //请求页面
                 string ReqPage = Request.Url.LocalPath.ToUpper();
@@ -120,7 +120,7 @@ namespace TelraTix.Config {
                     else
                         ReqPage = ReqPage.Substring(1);
                 }
-                ArrayList pages=(ArrayList)Session["AppMenuPageList"];
+                ArrayList pages=(ArrayList)Session[ApplicationConst.AppMenuPageList];
 
                 if (pages != null && pages.IndexOf(ReqPage) != -1)
                 {
