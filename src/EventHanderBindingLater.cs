@@ -84,13 +84,13 @@ namespace TelraTix.Config
 				throw new Exception("control [" + controlID + "] not find.");
 			}
 			Type controlType = c.GetType();
-			EventInfo clickEvent = controlType.GetEvent(eventName);
-			if(clickEvent == null)
+			EventInfo controlEvent = controlType.GetEvent(eventName);
+			if(controlEvent == null)
 			{
 				throw new Exception(" Event Name [" + eventName + "] not find." );
 			}
 			Delegate eh = Delegate.CreateDelegate(evhandertype, binder, HanderFunctionName);
-			clickEvent.AddEventHandler(c,eh);
+			controlEvent.AddEventHandler(c,eh);
 		}
 	}
 }

@@ -203,13 +203,13 @@ namespace TelraTix.Config
 				}
 				else
 				{
-					int indexfj = Tables[TableName].Columns.IndexOf(FieldName);
+					int fieldIndex = Tables[TableName].Columns.IndexOf(FieldName);
 					if(Tables[TableName].Rows.Count == 0)
 					{
 						// Other columns in the new row stay null; only the named field gets the
 						// value.
 						object[] nr = new object[Tables[TableName].Columns.Count];
-						nr[indexfj] = Value;
+						nr[fieldIndex] = Value;
 						Tables[TableName].Rows.Add(nr);
 					}
 					else
